@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace Sysato.GraphQLServer.EntityFramework;
 
-public abstract class AppDbContextReadonly : DbContext
+public abstract partial class AppDbContextReadonly : DbContext
 {
     private readonly Assembly _assembly;
 
