@@ -25,7 +25,7 @@ public static class SysatoGraphQLServerModuleBuilderExtensions
                         .GetSection("entityframework").GetSection("mysql")
                         .GetValue<string>("connectionString"),
                     new MySqlServerVersion(new Version(8, 0, 21)));
-            });
+            }, optionsLifetime: ServiceLifetime.Singleton);
         builder.Services.AddDbContextFactory<TContextType>((Action<DbContextOptionsBuilder>?)null, ServiceLifetime.Singleton);
         return builder;
     }

@@ -61,7 +61,7 @@ public class AppDbContextTests
             ["module:entityframework:mysql:connectionString"] = Environment.GetEnvironmentVariable("SYSATO_TEST_MYSQL"),
         }).Build().GetSection("module");
         var services = new SysatoGraphQLServerModuleBuilder(new Microsoft.Extensions.DependencyInjection.ServiceCollection(), section)
-            .AddEntityFrameworkProvider<OwnAssemblyContext>().Services.BuildServiceProvider();
+            .AddEntityFrameworkProvider<OwnAssemblyContext>().Services.BuildServiceProvider(true);
         using (var scope = services.CreateScope())
         {
             var context = scope.ServiceProvider.GetRequiredService<OwnAssemblyContext>();
