@@ -26,7 +26,7 @@ public static class SysatoGraphQLServerModuleBuilderExtensions
                         .GetValue<string>("connectionString"),
                     new MySqlServerVersion(new Version(8, 0, 21)));
             }, optionsLifetime: ServiceLifetime.Singleton);
-        builder.Services.AddDbContextFactory<TContextType>((Action<DbContextOptionsBuilder>?)null, ServiceLifetime.Singleton);
+        builder.Services.AddDbContextFactory<TContextType>();
         return builder;
     }
 }
