@@ -16,7 +16,7 @@ namespace Sysato.GraphQLServer
             // is made at registration.
             builder.Services.AddDbContext<TContextType>(
                 b => b.UseMySql(builder.ConfigurationSection.GetSection("entityframework").GetSection("mysql").GetValue<string>("connectionString"), new Microsoft.EntityFrameworkCore.MySqlServerVersion(new Version(8, 0, 21))),
-                contextLifetime: Microsoft.Extensions.DependencyInjection.ServiceLifetime.Scoped, optionsLifetime: Microsoft.Extensions.DependencyInjection.ServiceLifetime.Singleton
+                contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Singleton
                 );
             // Registers a factory for the same context type so callers can create short-lived
             // contexts outside a request scope.
