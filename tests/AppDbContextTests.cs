@@ -1,5 +1,5 @@
 /*
- * One test a job of the module builder extension and of AppDbContextReadonly.
+ * Tests of the module builder extension and of AppDbContextReadonly.
  */
 using System.Reflection;
 using Microsoft.EntityFrameworkCore;
